@@ -85,14 +85,20 @@ public class Host
 		return Camera.main.WorldToScreenPoint(target.transform.position);
 	}
 
+	/// <summary>Presses the mouse on the object and holds it there for a frame.</summary>
+	public void Grab(GameObject target)
+	{
+		mouse = ScreenPoint(target);
+		held = true;
+		Frames(1);
+	}
+
 	// Presses the mouse at FROM, moves it over a few frames and lets it go at TO; a click is a drag onto itself.
 	void Drag(string fromName, string toName)
 	{
 		if (!Target(fromName, out GameObject from) | !Target(toName, out GameObject to)) return;
-		Vector3 start = ScreenPoint(from);
-		mouse = start;
-		held = true;
-		Frames(1);
+		Grab(from);
+		Vector3 start = mouse;
 		int steps = from == to ? 0 : 4;
 		for (int i = 1; i <= steps; i++)
 		{

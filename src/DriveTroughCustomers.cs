@@ -39,6 +39,7 @@ public class DriveTroughCustomers : MonoBehaviour
         // Disabling stops Update, so the car stays put until StartMoving.
         HasOrder = true;
         this.enabled = false;
+        GM.CurrentCustomer = this;
         GM.SpawnTray();
     }
 

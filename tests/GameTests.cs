@@ -1,0 +1,169 @@
+using System;
+using System.IO;
+using DG.Tweening;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+using Kind = GrillManager.AllTypes;
+
+// The stand-in's player is static: one test at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+public class GameTests
+{
+	readonly StringWriter output = new StringWriter();
+
+	public GameTests() { Console.SetOut(output); }
+
+	// A new player with the grill scene loaded, then the commands.
+	static Host Grill(params string[] commands)
+	{
+		Host host = new Host(1);
+		host.Execute("wait 4");
+		Run(host, commands);
+		return host;
+	}
+
+	static void Run(Host host, params string[] commands)
+	{
+		foreach (string command in commands) host.Execute(command);
+	}
+
+	static GrillManager GM { get { return UnityEngine.Object.FindObjectOfType<GrillManager>(); } }
+	static bool Shown(string name) { return Host.Find(name) != null; }
+	static bool Lit(string owner, string arrow) { return Host.Find(owner).transform.Find(arrow).gameObject.activeSelf; }
+
+	// Builds the current tray's burger in order from the bowls and the grill, then adds its drink.
+	static void Serve(Host host)
+	{
+		Tray tray = GM.CurrentTray;
+		foreach (OrderItemInfo item in tray.Burger)
+			if (item.Type == Kind.Baked_Product)
+				Run(host, "drag Bowl_Raw_" + item.SecondaryType + " Grill", "wait 5.1", "drag Grilled_" + item.SecondaryType + " Tray");
+			else
+				host.Execute("drag Bowl_" + item.Type + " Tray");
+		Run(host, "drag Bowl_" + tray.SideOrders[0].Type + " Tray", "wait 3");
+	}
+
+	[Fact]
+	public void IsSameOrSubclassOfChecksTheComponentsType()
+	{
+		Camera camera = new GameObject("camera").AddComponent<Camera>();
+		Assert.True(camera.IsSameOrSubclassOf<Camera>());
+		Assert.True(camera.IsSameOrSubclassOf<Behaviour>());
+		Assert.False(camera.IsSameOrSubclassOf<Transform>());
+		Assert.False(((Component)null).IsSameOrSubclassOf<Camera>());
+	}
+
+	[Fact]
+	public void SplashLoadsTheGrillSceneAfterItsWaitAndFade()
+	{
+		Host host = new Host(1);
+		host.Execute("wait 3.1");
+		Assert.True(Shown("Splash"));
+		Assert.InRange(Host.Find("ScreenFader").GetComponent<Image>().color.a, 0.05f, 0.95f);
+		host.Execute("wait 0.5");
+		Assert.False(Shown("Splash"));
+		Assert.True(Shown("GrillManager"));
+	}
+
+	[Fact]
+	public void FreePlaySpawnsATrayThatStopsInPlaceAndRunsTheTimer()
+	{
+		Grill("press Button_FreePlay", "wait 2");
+		Assert.True(GM.CurrentTray.TrayInPlace);
+		Assert.Equal(4.5f, GM.CurrentTray.transform.position.z, 1);
+		Grill("press Button_FreePlay", "wait 16.8");
+		Assert.InRange(Host.Find("FillCircle").GetComponent<Image>().fillAmount, 0.48f, 0.52f);
+	}
+
+	[Fact]
+	public void TakingFromABowlSpawnsTheDragItemAndLightsTheDropArrow()
+	{
+		Host host = Grill("press Button_Levels", "press Level1", "wait 2");
+		host.Grab(Host.Find("Bowl_Buns"));
+		Assert.True(Shown("Drag_Buns_Burger"));
+		Assert.True(Shown("Arrow_Tray"));
+		Assert.False(Shown("Arrow_Grill"));
+	}
+
+	[Fact]
+	public void RawMeatBakesInBakingTimeAndAFullGrillTakesNothing()
+	{
+		Host host = Grill("press Button_FreePlay", "wait 2", "drag Bowl_Raw_Burger Grill", "wait 4.8");
+		ItemInfo burger = Host.Find("Grilled_Burger").GetComponent<ItemInfo>();
+		Assert.False(burger.Baked);
+		host.Execute("wait 0.2");
+		Assert.True(burger.Baked);
+		Assert.Equal("Baked", burger.GetComponent<MeshRenderer>().material.name);
+		Run(host, "drag Bowl_Raw_HotDog Grill", "drag Bowl_Raw_Pancake Grill", "drag Bowl_Raw_Burger Grill", "drag Bowl_Raw_FishBurger Grill");
+		Assert.Contains("Grill is full!", output.ToString());
+		Assert.Equal(0, GM.ItemsOnGrill_FishBurger);
+		Assert.Equal(2, GM.ItemsOnGrill_Burger);
+	}
+
+	[Fact]
+	public void ADishBuiltInOrderCompletesTheMainCourseAndSwitchesTheView()
+	{
+		Host host = Grill("press Button_Levels", "press Level1", "wait 2", "drag Bowl_Cheese Tray");
+		OrderItemInfo[] burger = GM.CurrentTray.Burger;
+		Assert.False(burger[2].Added);
+		Assert.False(Shown("Cheese"));
+		Run(host, "drag Bowl_Buns Tray", "drag Bowl_Raw_Burger Grill", "wait 5.1", "drag Grilled_Burger Tray", "drag Bowl_Cheese Tray");
+		Assert.Equal(1, GM.GCM.CameraPosition);
+		host.Execute("drag Bowl_Bun_Top Tray");
+		Assert.All(burger, item => Assert.True(item.Added));
+		Assert.True(Shown("Bun_Top"));
+		Assert.Equal(2, GM.GCM.CameraPosition);
+		Assert.Equal(0, GM.ItemsOnGrill_Burger);
+	}
+
+	[Fact]
+	public void TheDrinkCompletesTheTrayWhichLeavesAndBringsTheNext()
+	{
+		Host host = Grill("press Button_Levels", "press Level1", "wait 2");
+		Tray first = GM.CurrentTray;
+		Serve(host);
+		Assert.True(first == null);
+		Assert.Equal(Kind.Tomato, GM.CurrentTray.Burger[2].Type);
+		Assert.Equal(1, GM.GCM.CameraPosition);
+	}
+
+	[Fact]
+	public void TheNeededArrowPointsAtTheGrillSpotHoldingTheMeatElseAtTheRawBowl()
+	{
+		Host host = Grill("press Button_Levels", "press Level1", "wait 2");
+		Assert.True(Lit("Bowl_Buns", "Arrow"));
+		host.Execute("drag Bowl_Buns Tray");
+		Assert.True(Lit("Bowl_Raw_Burger", "Arrow"));
+		host.Execute("drag Bowl_Raw_Burger Grill");
+		Assert.False(Lit("Bowl_Raw_Burger", "Arrow"));
+		Assert.True(Lit("GrillSpot1", "GrillSpotArrow"));
+	}
+
+	[Fact]
+	public void TheCameraEasesToTheChosenView()
+	{
+		Host host = Grill("press Button_GoToSideOrders", "wait 1");
+		Assert.InRange(Host.Find("Main Camera").transform.position.x, 11f, 14f);
+		host.Execute("wait 6");
+		Assert.InRange(Host.Find("Main Camera").transform.position.x, 19.9f, 20f);
+		host.Execute("press Button_GoToGrill");
+		Assert.Equal(1, GM.GCM.CameraPosition);
+	}
+
+	[Fact]
+	public void ThirtySecondsWithoutServingFailsTheTrayAndTheNextFinishIsPopFinish2()
+	{
+		Host host = Grill("press Button_FreePlay", "wait 32");
+		Assert.Contains("Tray Failed!", output.ToString());
+		Assert.True(GM.LastMenuFailed);
+		host.Execute("wait 35");
+		Assert.False(Shown("POP_Finish_2"));
+		host.Execute("wait 2");
+		Assert.True(Shown("POP_Finish_2"));
+		Assert.False(Shown("POP_Finish"));
+		Assert.Contains("ad: an interstitial was asked for", output.ToString());
+		Assert.False(GM.LastMenuFailed);
+	}
+}
