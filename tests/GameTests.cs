@@ -166,4 +166,110 @@ public class GameTests
 		Assert.Contains("ad: an interstitial was asked for", output.ToString());
 		Assert.False(GM.LastMenuFailed);
 	}
+
+	[Fact]
+	public void LevelLocksFollowPlayerPrefsAndFinishingALevelUnlocksTheNext()
+	{
+		Host host = Grill("press Button_Levels");
+		Assert.False(Lit("Level1", "LevelLock"));
+		Assert.True(Lit("Level2", "LevelLock"));
+		host.Execute("press Level2");
+		Assert.True(GM.CurrentTray == null);
+		Assert.True(Shown("LevelSelection"));
+		Run(host, "press Level1", "wait 2");
+		Serve(host);
+		Serve(host);
+		host.Execute("wait 1");
+		Assert.True(Shown("POP_Finish_LevelMode"));
+		Assert.Equal(2, PlayerPrefs.GetInt("Game_LevelsUnlocked"));
+		host.Execute("press Button_LevelSelection");
+		Assert.False(Lit("Level2", "LevelLock"));
+		Assert.True(Lit("Level3", "LevelLock"));
+	}
+
+	[Fact]
+	public void UnlockingNeverGoesBackAndNextLevelStopsAtTheLast()
+	{
+		Host host = Grill();
+		PlayerPrefs.SetInt("Game_LevelsUnlocked", 3);
+		Run(host, "press Button_Levels", "press Level3", "wait 2");
+		for (int dish = 0; dish < 3; dish++) Serve(host);
+		Run(host, "wait 1", "press Button_NextLevel");
+		Assert.Equal(2, GM.CurrentLevel);
+		Assert.Equal(GrillManager.SecondaryType.Pancake, GM.CurrentTray.MeatType);
+		Run(host, "press Button_Close", "press Button_Levels", "press Level1", "wait 2");
+		Serve(host);
+		Serve(host);
+		Assert.Equal(4, PlayerPrefs.GetInt("Game_LevelsUnlocked"));
+	}
+
+	[Fact]
+	public void CloseQuitMoreGamesAndRate()
+	{
+		Host host = Grill("press Button_Close");
+		Assert.True(Shown("POP_MoreGames"));
+		host.Execute("press Button_MoreGames");
+		Assert.Contains("more games: ", output.ToString());
+		Assert.False(Shown("POP_MoreGames"));
+		Run(host, "activate POP_Finish", "press Button_Rate");
+		Assert.Contains("rate: ", output.ToString());
+		Run(host, "press Button_Continue", "press Button_FreePlay", "wait 2", "press Button_Close");
+		Assert.True(Shown("POP_Start"));
+		Assert.False(Shown("Tray"));
+		Assert.True(GM.Paused);
+		Run(host, "press Button_Close", "press Button_Quit", "press Button_QuitNo");
+		Assert.False(Shown("POP_Quit"));
+		Assert.False(Player.QuitCalled);
+		Run(host, "press Button_Close", "press Button_Quit", "press Button_QuitYes");
+		Assert.True(Player.QuitCalled);
+	}
+
+	[Fact]
+	public void TheHostSaysWhatItCannotDo()
+	{
+		Host host = Grill("press Button_Continue", "press Button_Nothing", "click Nothing", "fly away");
+		Assert.Contains("Button_Continue isn't shown", output.ToString());
+		Assert.Contains("no button Button_Nothing", output.ToString());
+		Assert.Contains("no active object Nothing", output.ToString());
+		Assert.Contains("unknown command: fly away", output.ToString());
+	}
+
+	[Fact]
+	public void TheDecorationsMoveAsTheirCodeSays()
+	{
+		Host host = Grill("activate Arrow_Tray", "wait 0.5");
+		Assert.Equal(30f, Host.Find("Arrow_Tray").transform.position.y, 0);
+		float lowest = 360, highest = 0;
+		for (int i = 0; i < 20; i++)
+		{
+			host.Execute("wait 0.1");
+			float hand = Host.Find("Hand").transform.localEulerAngles.z, shake = Host.Find("Button_FreePlay").transform.eulerAngles.z;
+			lowest = Math.Min(lowest, hand);
+			highest = Math.Max(highest, hand);
+			Assert.True(shake <= 62 || shake >= 298);
+			Assert.InRange(Host.Find("Glow").GetComponent<Image>().color.a, -0.01f, 0.11f);
+		}
+		Assert.InRange(lowest, 68f, 72f);
+		Assert.InRange(highest, 108f, 112f);
+
+		Run(host, "press Button_Levels", "press Level1", "wait 2", "drag Bowl_Raw_Burger Grill", "wait 0.5");
+		Assert.InRange(Host.Find("GrillSpotTimer").transform.eulerAngles.z, 325f, 335f);
+		Transform arrow = Host.Find("Bowl_Buns").transform.Find("Arrow"), camera = Host.Find("Main Camera").transform;
+		double away = Math.Atan2(arrow.position.x - camera.position.x, arrow.position.z - camera.position.z) * 180 / Math.PI + 360;
+		Assert.Equal(away, arrow.eulerAngles.y, 1);
+	}
+
+	[Fact]
+	public void TheCustomerDrivesOnOnceItsTrayIsServed()
+	{
+		Host host = Grill("press Button_Levels", "activate Customer", "wait 4");
+		DriveTroughCustomers car = Host.Find("Customer").GetComponent<DriveTroughCustomers>();
+		Assert.True(car.HasOrder);
+		Assert.InRange(car.transform.position.z, 3f, 3.1f);
+		Assert.True(GM.CurrentTray.TrayInPlace);
+		Serve(host);
+		host.Execute("wait 5");
+		Assert.False(car.gameObject.activeSelf);
+		Assert.False(car.HasOrder);
+	}
 }
