@@ -70,10 +70,10 @@ public class GameTests
 	[Fact]
 	public void FreePlaySpawnsATrayThatStopsInPlaceAndRunsTheTimer()
 	{
-		Grill("press Button_FreePlay", "wait 2");
+		Host host = Grill("press Button_FreePlay", "wait 2");
 		Assert.True(GM.CurrentTray.TrayInPlace);
 		Assert.Equal(4.5f, GM.CurrentTray.transform.position.z, 1);
-		Grill("press Button_FreePlay", "wait 16.8");
+		host.Execute("wait 14.8");
 		Assert.InRange(Host.Find("FillCircle").GetComponent<Image>().fillAmount, 0.48f, 0.52f);
 	}
 
