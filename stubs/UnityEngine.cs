@@ -257,12 +257,12 @@ namespace UnityEngine
 		public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance)
 		{
 			hitInfo = default;
-			float nearest = maxDistance;
+			float nearest = 0;
 			bool found = false;
 			foreach (BoxCollider box in Object.FindObjectsOfType<BoxCollider>())
 			{
 				float distance = box.Distance(ray);
-				if (distance >= 0 && (distance < nearest || !found && distance == nearest))
+				if (distance >= 0 && distance <= maxDistance && (!found || distance < nearest))
 				{
 					nearest = distance;
 					hitInfo.transform = box.transform;
@@ -517,7 +517,7 @@ namespace UnityEngine
 			building = true;
 			GameObject copy = CloneTree(source, null, map);
 			copy.name = source.name + "(Clone)";
-			foreach (KeyValuePair<Object, Object> pair in map.ToList())
+			foreach (KeyValuePair<Object, Object> pair in map)
 				if (pair.Key is Component && !(pair.Key is Transform)) CopyFields(pair.Key, pair.Value, map);
 			building = wasBuilding;
 			if (copy.activeSelf) Activate(copy);
