@@ -2,7 +2,6 @@
 // code, loads build index 0, reads commands from standard input (or a test's calls), runs frames of 1/60 s
 // and prints what the screen would show. It ends at the end of its input or once Application.Quit was called.
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using UnityEngine;
@@ -33,13 +32,7 @@ public class Host
 	/// <summary>The active object of that name, "(Clone)" left off; with activeOnly false, any object.</summary>
 	public static GameObject Find(string name, bool activeOnly = true)
 	{
-		return All(Player.Roots, activeOnly).FirstOrDefault(o => o.name == name || o.name == name + "(Clone)");
-	}
-
-	static IEnumerable<GameObject> All(IEnumerable<GameObject> level, bool activeOnly)
-	{
-		return level.Where(o => !activeOnly || o.activeSelf)
-			.SelectMany(o => All(o.transform.Cast<Transform>().Select(t => t.gameObject), activeOnly).Prepend(o));
+		return Player.Objects(activeOnly).FirstOrDefault(o => o.name == name || o.name == name + "(Clone)");
 	}
 
 	/// <summary>Runs one command line: wait, click, drag, press, activate or show.</summary>

@@ -348,6 +348,8 @@ namespace UnityEngine
 		public static readonly Dictionary<string, Object> Assets = new Dictionary<string, Object>();
 		public static bool QuitCalled { get; internal set; }
 		public static IEnumerable<GameObject> Roots { get { return roots.Select(t => t.gameObject).ToList(); } }
+		/// <summary>Every object of the scene, parents before their children; with activeOnly, those active in the hierarchy.</summary>
+		public static IEnumerable<GameObject> Objects(bool activeOnly) { return Walk(roots, activeOnly); }
 
 		internal static readonly List<Transform> roots = new List<Transform>();
 		internal static readonly List<Object> destroyQueue = new List<Object>();
