@@ -235,12 +235,12 @@ public class GrillManager : MonoBehaviour {
 				if (hit.transform.CompareTag("Grill") && GCM.CameraPosition == 1 && DraggingObjectID == AllTypes.Raw_Product) {
 					Grill_AddItem(DraggingObjectSecondaryID);
 				}
+			}
 
-				// if Holding Back in the Original Position,
-				// show that Original Object again
-				if (OriginalGrilledObject != null) {
-					OriginalGrilledObject.ShowItem();
-				}
+			// if Holding Back in the Original Position,
+			// show that Original Object again
+			if (OriginalGrilledObject != null) {
+				OriginalGrilledObject.ShowItem();
 			}
 
 			// Clears the drag state on every release, even when the ray hits nothing.
@@ -383,7 +383,7 @@ public class GrillManager : MonoBehaviour {
 			TraysFinished++;
 			// Free play shows the finish pop-up after every third tray.
 			if (TraysFinished >= 2) {
-				TraysFinished = 0;
+				TraysFinished = -1;
 				ShowPOP_Finish();
 			}
 		}
@@ -534,21 +534,22 @@ public class GrillManager : MonoBehaviour {
 			
 			Paused = true;
 			CurrentDish = 0;
-			TraysFinished = 0;
+			TraysFinished = -1;
 			if (CurrentTray != null)
 				Destroy(CurrentTray.gameObject);
 		}
 	}
 
 	public void HidePOP_Quit() {
-		Paused = false;
+		// The quit pop-up opens over the start pop-up, which keeps the scene paused.
+		Paused = POP_Start.activeSelf;
 		POP_Quit.SetActive(false);
 		AM.Play_Click();
 	}
 
 	public void ShowLevelSelection() {
-		Paused = true;
 		HidePOP_Finish_LevelMode();
+		Paused = true;
 		LevelSelection.SetActive(true);
 	}
 

@@ -64,6 +64,8 @@ public class ItemInfo : MonoBehaviour {
 			GM.GrillSpots[GrillSpotIndex].PS.gameObject.SetActive(false);
 		}
 		MR.material = Mats[0];
+		this.enabled = false;
+		Baking = false;
 		Baked = false;
 		tim  = 0;
 		GrillSpotIndex = -1;

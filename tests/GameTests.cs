@@ -96,10 +96,19 @@ public class GameTests
 		host.Execute("wait 0.2");
 		Assert.True(burger.Baked);
 		Assert.Equal("Baked", burger.GetComponent<MeshRenderer>().material.name);
+		// A drop that hits nothing puts the grilled item back on its spot.
+		host.Execute("drag Grilled_Burger CameraPosition_SideOrders");
+		Assert.True(burger.gameObject.activeSelf);
 		Run(host, "drag Bowl_Raw_HotDog Grill", "drag Bowl_Raw_Pancake Grill", "drag Bowl_Raw_Burger Grill", "drag Bowl_Raw_FishBurger Grill");
 		Assert.Contains("Grill is full!", output.ToString());
 		Assert.Equal(0, GM.ItemsOnGrill_FishBurger);
 		Assert.Equal(2, GM.ItemsOnGrill_Burger);
+		// An item reset while still baking stops baking.
+		ItemInfo hotDog = Host.Find("Grilled_HotDog").GetComponent<ItemInfo>();
+		hotDog.ResetItem();
+		host.Execute("wait 5.1");
+		Assert.False(hotDog.Baked);
+		Assert.DoesNotContain("Exception", output.ToString());
 	}
 
 	[Fact]
@@ -170,7 +179,9 @@ public class GameTests
 	[Fact]
 	public void LevelLocksFollowPlayerPrefsAndFinishingALevelUnlocksTheNext()
 	{
-		Host host = Grill("press Button_Levels");
+		// The level selection keeps the scene paused: a bowl that reads the tray's meat takes nothing.
+		Host host = Grill("press Button_Levels", "click Bowl_Buns");
+		Assert.DoesNotContain("Exception", output.ToString());
 		Assert.False(Lit("Level1", "LevelLock"));
 		Assert.True(Lit("Level2", "LevelLock"));
 		host.Execute("press Level2");
@@ -217,8 +228,9 @@ public class GameTests
 		Assert.True(Shown("POP_Start"));
 		Assert.False(Shown("Tray"));
 		Assert.True(GM.Paused);
-		Run(host, "press Button_Close", "press Button_Quit", "press Button_QuitNo");
+		Run(host, "press Button_Close", "press Button_Quit", "press Button_QuitNo", "drag Bowl_Raw_Burger Grill");
 		Assert.False(Shown("POP_Quit"));
+		Assert.Equal(0, GM.ItemsOnGrill_Burger);
 		Assert.False(Player.QuitCalled);
 		Run(host, "press Button_Close", "press Button_Quit", "press Button_QuitYes");
 		Assert.True(Player.QuitCalled);
@@ -262,7 +274,7 @@ public class GameTests
 	[Fact]
 	public void TheCustomerDrivesOnOnceItsTrayIsServed()
 	{
-		Host host = Grill("press Button_Levels", "activate Customer", "wait 4");
+		Host host = Grill("press Button_FreePlay", "activate Customer", "wait 4");
 		DriveTroughCustomers car = Host.Find("Customer").GetComponent<DriveTroughCustomers>();
 		Assert.True(car.HasOrder);
 		Assert.InRange(car.transform.position.z, 3f, 3.1f);
