@@ -293,7 +293,7 @@ public class GrillManager : MonoBehaviour {
 			if (DragableItems[i].Type == Type 
                 && DragableItems[i].SecondaryType == Secondary 
                 && DragableItems[i].DragableInCameraPosition == GCM.CameraPosition) {
-				DragObject = Instantiate(DragableItems[i].gameObject) as GameObject;
+				DragObject = Instantiate(DragableItems[i].gameObject);
 				DragObject.transform.position = hit.point;
 
 				DraggingObjectID = Type;
@@ -392,7 +392,7 @@ public class GrillManager : MonoBehaviour {
 	public void SpawnTray() {
 		if (LevelMode) {
 			// Spawn Specified Tray
-			GameObject Tray = Instantiate(Resources.Load("Grill_Tray_" + Levels[CurrentLevel].Dishes[CurrentDish].ToString()) as GameObject) as GameObject;
+			GameObject Tray = Instantiate(Resources.Load("Grill_Tray_" + Levels[CurrentLevel].Dishes[CurrentDish].ToString()) as GameObject);
 			Tray.transform.position = new Vector3 (5.925f, 1.044f, 6.3f);
 			// Safe Tray in Game Manager to Check later on
 			CurrentTray = Tray.GetComponent<Tray>();
@@ -404,7 +404,7 @@ public class GrillManager : MonoBehaviour {
 		}
 		else {
 			// Spawn Random Tray
-			GameObject Tray = Instantiate(Resources.Load("Grill_Tray_" + Random.Range(1,8).ToString()) as GameObject) as GameObject;
+			GameObject Tray = Instantiate(Resources.Load("Grill_Tray_" + Random.Range(1,8).ToString()) as GameObject);
 			Tray.transform.position = new Vector3 (5.925f, 1.044f, 6.3f);
 			// Safe Tray in Game Manager to Check later on
 			CurrentTray = Tray.GetComponent<Tray>();
