@@ -2,7 +2,7 @@ using UnityEngine;
 
 public class UIAnim : MonoBehaviour {
 	float RotateAmount = 45f;
-	bool RotLeft = true;
+	bool MoveUp = true;
 
 	float tim = 0;
 	// Use this for initialization
@@ -16,9 +16,9 @@ public class UIAnim : MonoBehaviour {
 		// covered depends on frame rate.
 		if (tim > 1) {
 			tim = 0;
-			RotLeft = !RotLeft;
+			MoveUp = !MoveUp;
 		}
-		if (RotLeft) {
+		if (MoveUp) {
 			transform.Translate(0, 1, 0, Space.Self);
 		}
 		else {
